@@ -77,9 +77,8 @@ public class AudioSourceLoudnessTester : MonoBehaviour
                 clipLoudness += Mathf.Abs(sample);
             }
             clipLoudness /= sampleDataLenght;
-            // Progress advances by a whole buffer per frame, not by the samples actually played,
-            // so it tracks frame count rather than playback time.
-            audioProgress+= sampleDataLenght;
+            // Progress advances by the samples played in this frame, so it tracks playback time.
+            audioProgress+= (long)(Time.deltaTime * audioSource.clip.frequency);
 
             // Ends the round half a buffer before the clip's last sample.
             if (audioProgress >= audioSource.clip.samples - 0.5f*sampleDataLenght)

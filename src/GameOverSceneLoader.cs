@@ -14,8 +14,8 @@ public class GameOverSceneLoader : MonoBehaviour {
 
     public void ReturnToMusicSelect()
     {
-        // The lookup result is discarded, so the persistent music object is left as it is.
-        GameObject.Find("MusicSource");
+        // The menu brings its own music object, so the persistent one is dropped.
+        Destroy(GameObject.Find("MusicSource"));
         SceneManager.LoadScene("Choose Music Menu");
     }
 

@@ -41,8 +41,7 @@ public class MusicLoader : MonoBehaviour {
     IEnumerator LoadFile() {
         // Loads musicName from the Resources folder under the data path as a local file URL.
         var www = new WWW("file://" + Application.dataPath + @"/Resources/" + musicName);
-        // The printed path omits /Resources/, so it differs from the path actually loaded.
-        print("loading " + Application.dataPath + @"/" + musicName);
+        print("loading " + Application.dataPath + @"/Resources/" + musicName);
         debug.text = Application.dataPath + @"/Resources/" + musicName;
         // This loop does not yield, so it blocks the main thread until the clip object exists.
         while (www.audioClip == null)
