@@ -43,10 +43,11 @@ public class MusicLoader : MonoBehaviour {
         var www = new WWW("file://" + Application.dataPath + @"/Resources/" + musicName);
         print("loading " + Application.dataPath + @"/Resources/" + musicName);
         debug.text = Application.dataPath + @"/Resources/" + musicName;
-        // This loop does not yield, so it blocks the main thread until the clip object exists.
+        // Yields each frame until the clip object exists.
         while (www.audioClip == null)
         {
             Debug.Log("loading");
+            yield return www;
         }
         var clip = www.audioClip;
         // Yields each frame until the clip can play.
