@@ -31,7 +31,7 @@ public class AudioSourceLoudnessTester : MonoBehaviour
     /// </summary>
     public int sampleDataLenght = 1024;
 
-    private long audioProgress = 0;
+    private double audioProgress = 0;
 
     private float timeCounter = 0;
 
@@ -78,7 +78,7 @@ public class AudioSourceLoudnessTester : MonoBehaviour
             }
             clipLoudness /= sampleDataLenght;
             // Progress advances by the samples played in this frame, so it tracks playback time.
-            audioProgress+= (long)(Time.deltaTime * audioSource.clip.frequency);
+            audioProgress+= Time.deltaTime * audioSource.clip.frequency;
 
             // Ends the round half a buffer before the clip's last sample.
             if (audioProgress >= audioSource.clip.samples - 0.5f*sampleDataLenght)

@@ -28,15 +28,15 @@ public class GameTests : IDisposable
     }
 
     /// <summary>A mono WAV file in Resources/ whose samples alternate between +amplitude and -amplitude.</summary>
-    static void Song(string name, int samples, float amplitude)
+    static void Song(string name, int samples, float amplitude, int rate = Rate)
     {
-        using var writer = new WaveFileWriter(Path.Combine(Application.dataPath, "Resources", name), new WaveFormat(Rate, 16, 1));
+        using var writer = new WaveFileWriter(Path.Combine(Application.dataPath, "Resources", name), new WaveFormat(rate, 16, 1));
         for (int i = 0; i < samples; i++) writer.WriteSample(i % 2 == 0 ? amplitude : -amplitude);
     }
 
-    static void Round(int samples, float amplitude)
+    static void Round(int samples, float amplitude, int rate = Rate)
     {
-        Song("song.wav", samples, amplitude);
+        Song("song.wav", samples, amplitude, rate);
         Run("key Return", "type song.wav", "click LoadMusic", "click LoadMain", "frames 1");
     }
 
@@ -98,6 +98,14 @@ public class GameTests : IDisposable
 
         Host.Start();
         Run("key Return", "click LoadMain", "frames 1");
+        Assert.Equal("Win", Engine.Scene);
+
+        // At 20.5 samples a frame, 2488 are reached in 122 frames, not in 125.
+        Host.Start();
+        Round(3000, 0.25f, 1025);
+        Run("frames 118");
+        Assert.Equal("GGJ", Engine.Scene);
+        Run("frames 0");
         Assert.Equal("Win", Engine.Scene);
     }
 
