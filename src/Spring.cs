@@ -20,6 +20,12 @@ public class Spring : MonoBehaviour {
             Debug.Log(acceleration);
 	}
 
+    private void Awake()
+    {
+        // The spring rests at the height it is created at.
+        targetHeight = transform.position.y;
+    }
+
     private void FixedUpdate()
     {
         float x = transform.position.y - targetHeight;

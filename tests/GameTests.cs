@@ -130,6 +130,14 @@ public class GameTests : IDisposable
         column.position = new Vector3(column.position.x, 1);
         Run("frames 10");
         Assert.InRange(column.position.y, -0.5f, 0.5f);
+
+        // Water placed higher rests where it is placed.
+        Host.Start();
+        Song("song.wav", 3000, 0);
+        Run("key Return", "type song.wav", "click LoadMusic", "click LoadMain");
+        GameObject.Find("Water").transform.position = new Vector3(0, 2);
+        Run("frames 50");
+        Assert.All(Springs(), y => Assert.Equal(2, y, 3));
     }
 
     [Fact]
