@@ -48,7 +48,6 @@ public class AudioSourceLoudnessTester : MonoBehaviour
             Debug.LogError(GetType() + ".Awake: there was no audioSource set.");
         }
 
-        int length = audioSource.clip.samples;
         clipSampleData = new float[sampleDataLenght];
     }
 
